@@ -1,0 +1,45 @@
+using UnityEngine;
+
+using System;
+
+[Serializable]
+public class SeaBottom : MonoBehaviour
+{
+	/// <summary>
+	/// Set in Awake; UpdateY fails if called before any SeaBottom has woken.
+	/// </summary>
+	public static Transform t;
+
+	public void Awake()
+	{
+		t = transform;
+	}
+
+	public void Update ()
+	{
+		Ship ship = ShipControl.GetShip();
+		if(!ship) return;
+
+		float x = ship.transform.position.x;
+		Vector3 tmp = transform.position;
+		tmp.x = x;
+		transform.position = tmp;
+
+		float z = ship.transform.position.z;
+		tmp = transform.position;
+		tmp.z = z;
+		transform.position = tmp;
+	}
+
+	public static void UpdateY (float y)
+	{
+		// During a storm the seabed is never raised above -4.
+		if(Weather.storm && y>-4)
+			y = -4;
+
+		float tmp = y;
+		Vector3 v = t.position;
+		v.y = tmp;
+		t.position = v;
+	}
+}
