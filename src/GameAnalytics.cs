@@ -65,8 +65,7 @@ public class GameAnalytics : MonoBehaviour {
 
 		// Time.time counts from app start, so this is the time since this object's Start.
 		float timeDelta = (Time.time - instance.startTime);
-
-	
+		AnalyticsTracker.LogExit(timeDelta);
 	}
 	
 	public static void LogMissionStarted (string type) {
@@ -85,7 +84,7 @@ public class GameAnalytics : MonoBehaviour {
 	/// Logs the analytics event
 	/// </summary>
 	public static void LogAnalyticsEvent (string eventCategory, string eventAction, string eventLabel, long value) {
-		if (!instance || !instance.analyticsEnabled) {
-		}
+		if (!instance || !instance.analyticsEnabled) return;
+		AnalyticsTracker.LogEvent(eventCategory, eventAction, eventLabel, value);
 	}
 }

@@ -380,6 +380,20 @@ public partial class GameConfig : MonoBehaviour
 		return -1;
 	}
 	
+	protected static List<KeyValuePair<string, string>> ReadConfigValues(string text)
+	{
+		List<KeyValuePair<string, string>> res = new List<KeyValuePair<string, string>>();
+		string[] lines = text.Split('\n');
+		for (int q = 0; q < lines.Length; q ++) 
+		{
+			int pos = IndexOf(lines[q], '=');
+			if (pos < 0)
+				continue;
+			res.Add(new KeyValuePair<string, string>(lines[q].Substring(0, pos).Trim(), lines[q].Substring(pos + 1).Trim()));
+		}
+		return res;
+	}
+	
 	protected virtual string GetServerUrl() {
 		return Platform.iOS ? serverUrl_iOS : ( Platform.macOsStandalone ? serverUrl_OSX : ( Platform.androidAppsClub ? serverUrl_AppsClub : (Platform.winStore ? serverUrl_WindowsStore : (Platform.steam ? serverUrl_Steam : serverUrl))));
 	}

@@ -1,0 +1,1 @@
+public enum MultiplayerWWWErrorCode { NotLoggedIn, RequestFailed }

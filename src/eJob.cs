@@ -1,0 +1,3 @@
+using UnityEngine;
+
+public enum eJob{none,passenger,cure,escort,cargo,smuggle,attackTown,protectTown}

@@ -1,0 +1,3 @@
+using UnityEngine;
+
+public enum eParty{player,freelancer,pirates,england,spain,france,holland}

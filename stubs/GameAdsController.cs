@@ -1,0 +1,15 @@
+// Stand-in for the ads service: logs full-screen ad requests and counts banner-off screens.
+using UnityEngine;
+
+public static class GameAdsController {
+	public static int bannerOffCount;
+	public static bool bannerVisible { get { return bannerOffCount == 0; } }
+
+	public static void ShowFullScreen (bool backFromMultiplayer) {
+		Debug.Log("Ads: full-screen ad requested, backFromMultiplayer=" + backFromMultiplayer);
+	}
+
+	public static void OnEnterBannerOff () { bannerOffCount++; }
+
+	public static void OnLeaveBannerOff () { bannerOffCount--; }
+}

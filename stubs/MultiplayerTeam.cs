@@ -1,0 +1,2 @@
+// Stand-in for the network game service's teams.
+public enum MultiplayerTeam { TeamA, TeamB }

@@ -1,0 +1,2 @@
+// Stand-in for the network game service's game types.
+public enum eMultiGameType { eMultiGameTypePvP, eMultiGameTypePvE }

@@ -1,0 +1,49 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Each test starts the host afresh: engine state, the scripts' statics and PlayerPrefs all new.</summary>
+public abstract class GameTest : IDisposable
+{
+	protected readonly List<string> log = new List<string>();
+	protected readonly List<string> errors = new List<string>();
+	readonly Action<string, bool> listen;
+
+	protected GameTest(bool start = true)
+	{
+		Engine.Reset();
+		foreach (Type t in typeof(Player).Assembly.GetTypes().Concat(typeof(Scenes).Assembly.GetTypes()))
+			if (t.TypeInitializer != null && !t.IsGenericTypeDefinition && !t.Name.StartsWith("<")) t.TypeInitializer.Invoke(null, null);
+		PlayerPrefs.path = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".json");
+		Application.systemLanguage = "EN";
+		listen = (m, e) => { lock (log) { log.Add(m); if (e) errors.Add(m); } };
+		Debug.logged += listen;
+		if (start) Host.Start();
+	}
+
+	public void Dispose()
+	{
+		Debug.logged -= listen;
+		WebServer.Stop();
+	}
+
+	protected static void Run(params string[] commands)
+	{
+		foreach (string c in commands) Host.Execute(c);
+	}
+
+	protected static T Find<T>() where T : Component
+	{
+		return (T)UnityEngine.Object.FindObjectOfType(typeof(T));
+	}
+
+	protected static string Text(string name)
+	{
+		return ((TextMesh)GameObject.Find(name).GetComponent(typeof(TextMesh))).text;
+	}
+}
