@@ -83,7 +83,7 @@ public static class Host
 		return s;
 	}
 
-	/// <summary>Sets a static field or property, following further members on its value, as the inspector would.</summary>
+	/// <summary>Sets a static field or property (adds to a list), following further members on its value, as the inspector would.</summary>
 	static void Set(string path, string value)
 	{
 		string[] parts = path.Split('.');
@@ -97,6 +97,12 @@ public static class Host
 			PropertyInfo p = f == null ? type.GetProperty(parts[i], any) : null;
 			if (f == null && p == null) throw new ArgumentException("no member " + parts[i]);
 			Type mt = f != null ? f.FieldType : p.PropertyType;
+			if (i == parts.Length - 1 && mt.IsGenericType && typeof(System.Collections.IList).IsAssignableFrom(mt))
+			{
+				((System.Collections.IList)(f != null ? f.GetValue(target) : p.GetValue(target))).Add(Engine.ConvertArg(value, mt.GetGenericArguments()[0]));
+				Console.WriteLine(path + " += " + value);
+				return;
+			}
 			if (i == parts.Length - 1)
 			{
 				object v = Engine.ConvertArg(value, mt);
