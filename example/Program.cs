@@ -17,6 +17,7 @@ public static class Host
 		string line;
 		while (!Application.quitRequested && (line = Console.ReadLine()) != null)
 			if (!Execute(line)) break;
+		PlayerPrefs.Save(); // as the engine writes them on quit
 		WebServer.Stop();
 	}
 

@@ -208,7 +208,7 @@ public static class Scenes
 		game.config.allowStorm = multiAllowStorm;
 		game.config.playersCount = 2;
 		game.players.Add(new MultiplayerPlayer { name = "Local", isLocal = true, networkNum = 0, party = eParty.player, team = MultiplayerTeam.TeamA });
-		game.players.Add(new MultiplayerPlayer { name = "Remote", networkNum = 1, party = eParty.england, team = MultiplayerTeam.TeamB });
+		game.players.Add(new MultiplayerPlayer { name = "Remote", networkNum = 1, party = eParty.england, team = multiGameType == eMultiGameType.eMultiGameTypePvE ? MultiplayerTeam.TeamA : MultiplayerTeam.TeamB });
 		Application.LoadLevel(LoadingLevel.levelGame);
 	}
 }

@@ -94,7 +94,7 @@ public class DailyReward : MonoBehaviour {
 			}
 		}
 
-		if (now > minAllowedDate) {
+		if (now >= minAllowedDate) {
 			haveDailyReward = true;
 			// Only kept in memory here; it is written to prefs when the reward is claimed in
 			// SetDailyRewardCurrent.

@@ -1,2 +1,2 @@
-// Leaderboard score types: the total over all games, then one per game type.
-public enum MultiplayerScoreType { Total, PvP, PvE }
+// Leaderboard score types: one per game type (eMultiGameType's numbers), then the total over all games.
+public enum MultiplayerScoreType { PvP, PvE, Total }

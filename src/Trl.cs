@@ -67,6 +67,9 @@ public static class Trl
 		Read(code);
 		if (setInPrefs)
 			PlayerPrefs.SetString(GameConfig.languagePlayerProfileKey, code);
+		// a language that arrives by download shows at once
+		foreach (kb k in (kb[])Resources.FindObjectsOfTypeAll(typeof(kb)))
+			k.Translate();
 	}
 
 	public static string GetSystemLanguageID()

@@ -9,7 +9,7 @@ public static class GameAdsController {
 		Debug.Log("Ads: full-screen ad requested, backFromMultiplayer=" + backFromMultiplayer);
 	}
 
-	public static void OnEnterBannerOff () { bannerOffCount++; }
+	public static void OnEnterBannerOff () { if (bannerOffCount++ == 0) Debug.Log("Ads: banner hidden"); }
 
-	public static void OnLeaveBannerOff () { bannerOffCount--; }
+	public static void OnLeaveBannerOff () { if (--bannerOffCount == 0) Debug.Log("Ads: banner shown"); }
 }

@@ -48,7 +48,7 @@ public static class WebServer {
 				if (!games.ContainsKey(a)) { games[a] = new int[types]; points[a] = new int[types]; }
 				if (p == "score/send") {
 					int t = int.Parse(q["type"]);
-					foreach (int i in t == 0 ? new[] { 0 } : new[] { 0, t }) {
+					foreach (int i in new[] { (int)MultiplayerScoreType.Total, t }.Distinct()) {
 						games[a][i] += int.Parse(q["games"]);
 						points[a][i] += int.Parse(q["points"]);
 					}

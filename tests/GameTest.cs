@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Reflection.Emit;
 using UnityEngine;
 using Xunit;
 
@@ -18,12 +20,22 @@ public abstract class GameTest : IDisposable
 	{
 		Engine.Reset();
 		foreach (Type t in typeof(Player).Assembly.GetTypes().Concat(typeof(Scenes).Assembly.GetTypes()))
-			if (t.TypeInitializer != null && !t.IsGenericTypeDefinition && !t.Name.StartsWith("<")) t.TypeInitializer.Invoke(null, null);
+			if (t.TypeInitializer != null && !t.IsGenericTypeDefinition && !t.Name.StartsWith("<")) Rerun(t.TypeInitializer);
 		PlayerPrefs.path = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".json");
 		Application.systemLanguage = "EN";
 		listen = (m, e) => { lock (log) { log.Add(m); if (e) errors.Add(m); } };
 		Debug.logged += listen;
 		if (start) Host.Start();
+	}
+
+	/// <summary>Runs a static constructor again (reflection's Invoke does not), so each test starts from the scripts' initial values.</summary>
+	static void Rerun(ConstructorInfo cctor)
+	{
+		DynamicMethod m = new DynamicMethod("rerun", null, Type.EmptyTypes, cctor.DeclaringType.Module, true);
+		ILGenerator il = m.GetILGenerator();
+		il.Emit(OpCodes.Call, cctor);
+		il.Emit(OpCodes.Ret);
+		((Action)m.CreateDelegate(typeof(Action)))();
 	}
 
 	public void Dispose()

@@ -26,7 +26,7 @@ namespace UnityEngine
 			MethodInfo m;
 			if (methods.TryGetValue(key, out m)) return m;
 			for (Type t = type; m == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
-				m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+				m = t.GetMethods(BindingFlags.Instance | (argc > 1 ? BindingFlags.Static : 0) | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
 					.Where(x => x.Name == name && (x.GetParameters().Length == argc || argc == 1 && x.GetParameters().Length == 0))
 					.OrderBy(x => x.GetParameters().Length == argc ? 0 : 1).FirstOrDefault();
 			return methods[key] = m;
