@@ -20,7 +20,12 @@ public abstract class GameTest : IDisposable
 	{
 		Engine.Reset();
 		foreach (Type t in typeof(Player).Assembly.GetTypes().Concat(typeof(Scenes).Assembly.GetTypes()))
-			if (t.TypeInitializer != null && !t.IsGenericTypeDefinition && !t.Name.StartsWith("<")) Rerun(t.TypeInitializer);
+		{
+			if (t.IsGenericTypeDefinition || t.Name.StartsWith("<")) continue;
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+			if (t.TypeInitializer != null) Rerun(t.TypeInitializer);
+		}
 		PlayerPrefs.path = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".json");
 		Application.systemLanguage = "EN";
 		listen = (m, e) => { lock (log) { log.Add(m); if (e) errors.Add(m); } };

@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
-using System.Reflection.Emit;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 using Xunit;
@@ -11,18 +9,6 @@ public class MainMenuTests : GameTest
 {
 	public MainMenuTests() : base(false)
 	{
-		// TEMP, for GameTest: TypeInitializer.Invoke reruns nothing
-		foreach (Type t in typeof(Player).Assembly.GetTypes().Concat(typeof(Scenes).Assembly.GetTypes()).Where(t => !t.IsGenericTypeDefinition && !t.Name.StartsWith("<")))
-		{
-			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsLiteral && !f.IsInitOnly))
-				f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-			if (t.TypeInitializer == null) continue;
-			DynamicMethod d = new DynamicMethod("", null, null, t.Module, true);
-			ILGenerator g = d.GetILGenerator();
-			g.Emit(OpCodes.Call, t.TypeInitializer);
-			g.Emit(OpCodes.Ret);
-			d.Invoke(null, null);
-		}
 	}
 
 	class LoggingIn : CloudSave_Controller { public override bool IsLoggingIn() { return true; } }

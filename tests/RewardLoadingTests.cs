@@ -94,7 +94,6 @@ public class RewardLoadingTests : GameTest
 	{
 		CloudSave_Controller.Instance = new LoggingIn();
 		Run("send MainMenu OnStartGame", "wait 2");
-		CloudSave_Controller.Instance = new CloudSave_Controller();
 		Assert.Equal("mainmenu", Application.loadedLevelName);
 		Assert.False(Find<MainMenu>().textLoading.activeSelf);
 	}

@@ -22,10 +22,10 @@ public class SeaSceneTests : GameTest
 	[Fact]
 	public void SceneBuilderDressesTheDaySeaThenStartsTheMission()
 	{
-		Ambient a = Sea("set MUI_Fade.hint 5", "set Player.hour 12");
-		Assert.Equal(9, B.ambientType);
+		Ambient a = Sea("set MUI_Fade.hint 5", "set Player.hour 16");
+		Assert.Equal(1, B.ambientType);
 		Assert.Equal("Hint: storms slow every ship.", MUI_Fade.text);
-		Assert.Equal((100 + 1 + 12) % 35, MUI_Fade.hint);
+		Assert.Equal((100 + 1 + 16) % 35, MUI_Fade.hint);
 		Assert.Equal(a.colorAmbient, RenderSettings.ambientLight);
 		Assert.Equal(a.specularPower, B.specular.material.GetInt("_power"));
 		Color w = a.colorWater;
@@ -91,8 +91,9 @@ public class SeaSceneTests : GameTest
 	}
 
 	[Theory]
-	[InlineData(10, true, 5)]
-	[InlineData(3, true, 6)]
+	[InlineData(21, true, 5)]
+	[InlineData(5, true, 7)]
+	[InlineData(22, true, 4)]
 	[InlineData(12, false, 9)]
 	public void MultiplayerTakesTheSessionsHourAndStorm(int hour, bool storm, int type)
 	{
@@ -115,7 +116,7 @@ public class SeaSceneTests : GameTest
 	}
 
 	[Theory]
-	[InlineData(3, 1, 1.5f, -2)]
+	[InlineData(3, 1, 1.5f, -3)]
 	[InlineData(3, 24, 6, -4)]
 	[InlineData(0, 24, 1, -4)]
 	public void WavesNeedWaterWavesStormSizesThemAndKeepsTheBedLow(int quality, int day, float scale, float bed)
@@ -129,7 +130,7 @@ public class SeaSceneTests : GameTest
 			Run("frames 3");
 			Assert.Equal(scale, sea.localScale.x);
 			Assert.Equal(quality > 0, sea.position.x > x);
-			SeaBottom.UpdateY(-2);
+			SeaBottom.UpdateY(-3);
 			Assert.Equal(bed, SeaBottom.t.position.y);
 			SeaBottom.UpdateY(-6);
 			Assert.Equal(-6, SeaBottom.t.position.y);
