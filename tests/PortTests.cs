@@ -3,8 +3,6 @@ using Xunit;
 
 public class PortTests : GameTest
 {
-	public PortTests() { Player.reputationPassenger = Player.reputationCaptain = 0; }
-
 	static void Port(int area) { Run("set Player.area " + area, "load sea", "wait 1"); }
 
 	[Fact]
@@ -54,10 +52,13 @@ public class PortTests : GameTest
 		Run("set Player.upgrade.owned 17", "set Player.reputationPassenger 12", "set Player.day 3", "open Window_Job");
 		Job j = Player.job;
 		System.Func<int> d = () => 10 + Mathf.Min(500, Map.GetDistanceInMiles(102, j.GetArea())) / 16;
-		Assert.Equal(d() * 5, j.price);
-		j.Generate();
-		Assert.Equal(eJob.passenger, j.GetJobType());
-		Assert.Equal((int)(d() * 1.5f), j.price);
+		for (int i = 0; i < 20; i++)
+		{
+			bool cure = j.GetJobType() == eJob.cure;
+			Assert.Equal(cure ? d() * 5 : (int)(d() * 1.5f), j.price);
+			j.Generate();
+			Assert.NotEqual(cure, j.GetJobType() == eJob.cure);
+		}
 		Run("set Player.day 27", "set Player.maxMap 1");
 		j.Generate();
 		int ship = j.ship;
@@ -77,11 +78,10 @@ public class PortTests : GameTest
 		Port(Player.job.GetArea());
 		Assert.Equal("The passenger paid you " + price + " coins", Text("MessageText"));
 		Assert.Equal(100 + price, Player.gold);
-		Assert.Equal(1, Player.reputationPassenger);
 		Assert.False(Player.job.Has());
 	}
 
-	// where: 0 the job's town, 1 another port, 2 at sea, 3 the port it was taken in
+	// where: the job's town, another port, sea, start port
 	[Theory]
 	[InlineData(0, 17, 0, "The passenger paid", 1, 1)]
 	[InlineData(0, 17, 1, "passenger left", 0, -1)]

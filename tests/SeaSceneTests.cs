@@ -45,7 +45,6 @@ public class SeaSceneTests : GameTest
 		CubemapRenderer c = Find<CubemapRenderer>();
 		Assert.Equal(a.colorHorizon, c.bkgColor);
 		Assert.Equal(63, c.faceMask);
-		Assert.Equal(GameObject.Find("TownCenter").transform, CameraMovement.town);
 		Assert.True(B.skyDome);
 		Run("frames 1");
 		Assert.False(ShipControl.GetShip());
@@ -160,8 +159,11 @@ public class SeaSceneTests : GameTest
 	[InlineData(202, 30, 40)]
 	public void BedFogCameraAndWindArrowFollow(int area, float x, float z)
 	{
+		Sea();
 		Sea("set Player.area " + area);
 		Run("frames 2");
+		GameObject town = GameObject.Find("TownCenter");
+		Assert.Same(town ? town.transform : null, CameraMovement.town);
 		Transform s = ShipControl.GetShip().transform;
 		s.position = new Vector3(30, 0, 40);
 		s.eulerAngles = new Vector3(0, 30, 0);
