@@ -8,7 +8,6 @@ public class SeaSceneTests : GameTest
 
 	static Ambient Sea(params string[] set)
 	{
-		Run("set Player.area 100", "set Player.day 1", "set Player.hour 12", "set Player.openWorld false");
 		Run(set);
 		Run("load sea");
 		return B.ambient[B.ambientType];
@@ -121,20 +120,16 @@ public class SeaSceneTests : GameTest
 	public void WavesNeedWaterWavesStormSizesThemAndKeepsTheBedLow(int quality, int day, float scale, float bed)
 	{
 		QualitySettings.SetQualityLevel(quality);
-		try
-		{
-			Sea("set Player.day " + day);
-			Transform sea = Find<SeaMove>().transform;
-			float x = sea.position.x;
-			Run("frames 3");
-			Assert.Equal(scale, sea.localScale.x);
-			Assert.Equal(quality > 0, sea.position.x > x);
-			SeaBottom.UpdateY(-3);
-			Assert.Equal(bed, SeaBottom.t.position.y);
-			SeaBottom.UpdateY(-6);
-			Assert.Equal(-6, SeaBottom.t.position.y);
-		}
-		finally { QualitySettings.SetQualityLevel(3); }
+		Sea("set Player.day " + day);
+		Transform sea = Find<SeaMove>().transform;
+		float x = sea.position.x;
+		Run("frames 3");
+		Assert.Equal(scale, sea.localScale.x);
+		Assert.Equal(quality > 0, sea.position.x > x);
+		SeaBottom.UpdateY(-3);
+		Assert.Equal(bed, SeaBottom.t.position.y);
+		SeaBottom.UpdateY(-6);
+		Assert.Equal(-6, SeaBottom.t.position.y);
 	}
 
 	[Fact]

@@ -294,6 +294,7 @@ namespace UnityEngine
 			pendingLevel = null;
 			Time.time = 0; Time.frameCount = 0; Time.timeScale = 1; Time.realtimeSinceStartup = 0;
 			Shader.globals.Clear();
+			QualitySettings.SetQualityLevel(3);
 			Resources.materials.Clear();
 			Application.loadedLevelName = "";
 			Application.quitRequested = false;
