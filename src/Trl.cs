@@ -57,9 +57,11 @@ public static class Trl
 		return currentCode;
 	}
 
+	// MainMenu.SetLanguage translates the texts itself
 	public static void SetLanguage(string code)
 	{
-		SetDownloadedLanguage(code, true);
+		Read(code);
+		PlayerPrefs.SetString(GameConfig.languagePlayerProfileKey, code);
 	}
 
 	public static void SetDownloadedLanguage(string code, bool setInPrefs)
