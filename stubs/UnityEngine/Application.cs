@@ -14,7 +14,6 @@ namespace UnityEngine
 		public static Action<string> sceneBuilder;
 		public static bool quitRequested;
 		public static string systemLanguage = LanguageFromEnvironment();
-		public static string persistentDataPath = Path.GetTempPath();
 
 		static string LanguageFromEnvironment()
 		{
@@ -42,7 +41,7 @@ namespace UnityEngine
 
 	public static class Time
 	{
-		public static float time, timeScale = 1, realtimeSinceStartup;
+		public static float time, timeScale = 1;
 		public static int frameCount;
 		public static float deltaTime { get { return timeScale / 30f; } }
 	}
@@ -52,7 +51,6 @@ namespace UnityEngine
 		/// <summary>Every line logged: the message and whether it is an error.</summary>
 		public static event Action<string, bool> logged;
 		public static void Log(object message) { Write(message, false, ""); }
-		public static void LogWarning(object message) { Write(message, false, "Warning: "); }
 		public static void LogError(object message) { Write(message, true, "ERROR: "); }
 		static void Write(object message, bool error, string prefix)
 		{
@@ -101,13 +99,10 @@ namespace UnityEngine
 		static string Get(string key, string type) { string v; return Values.TryGetValue(key, out v) && v.StartsWith(type) ? v.Substring(2) : null; }
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
 		public static int GetInt(string key, int defaultValue = 0) { string v = Get(key, "i:"); return v == null ? defaultValue : int.Parse(v); }
-		public static float GetFloat(string key, float defaultValue = 0) { string v = Get(key, "f:"); return v == null ? defaultValue : float.Parse(v, System.Globalization.CultureInfo.InvariantCulture); }
 		public static string GetString(string key, string defaultValue = "") { return Get(key, "s:") ?? defaultValue; }
 		public static void SetInt(string key, int value) { Values[key] = "i:" + value; }
-		public static void SetFloat(string key, float value) { Values[key] = "f:" + value.ToString(System.Globalization.CultureInfo.InvariantCulture); }
 		public static void SetString(string key, string value) { Values[key] = "s:" + value; }
 		public static void DeleteKey(string key) { Values.Remove(key); }
-		public static void DeleteAll() { Values.Clear(); }
 		public static void Save() { if (file != null) File.WriteAllText(file, JsonSerializer.Serialize(Values)); }
 	}
 }

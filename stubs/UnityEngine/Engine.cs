@@ -236,7 +236,6 @@ namespace UnityEngine
 		{
 			Time.frameCount++;
 			Time.time += Time.deltaTime;
-			Time.realtimeSinceStartup += 1f / 30;
 			foreach (Behaviour b in Live().Where(x => !x.started).ToList())
 				if (!b.destroyed && b.gameObject.activeInHierarchy) { b.started = true; Call(b, "Start"); }
 			foreach (Behaviour b in Live().Where(x => x.started)) if (!b.destroyed && b.enabled && b.gameObject.activeInHierarchy) Call(b, "Update");
@@ -292,7 +291,7 @@ namespace UnityEngine
 			foreach (GameObject g in objects.Where(x => x.transform.parent == null).ToList()) DestroyNow(g);
 			coroutines.Clear(); pendingDestroy.Clear(); delayedDestroy.Clear(); pendingAwake.Clear(); asyncOps.Clear();
 			pendingLevel = null;
-			Time.time = 0; Time.frameCount = 0; Time.timeScale = 1; Time.realtimeSinceStartup = 0;
+			Time.time = 0; Time.frameCount = 0; Time.timeScale = 1;
 			Shader.globals.Clear();
 			QualitySettings.SetQualityLevel(3);
 			Resources.materials.Clear();

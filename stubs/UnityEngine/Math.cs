@@ -10,7 +10,6 @@ namespace UnityEngine
 		public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
 		public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
 		public static Vector2 operator *(Vector2 a, float k) { return new Vector2(a.x * k, a.y * k); }
-		public static Vector2 operator /(Vector2 a, float k) { return new Vector2(a.x / k, a.y / k); }
 		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
 		public override string ToString() { return "(" + x.ToString("0.00") + ", " + y.ToString("0.00") + ")"; }
 	}
@@ -42,7 +41,6 @@ namespace UnityEngine
 		public static Vector3 Cross(Vector3 a, Vector3 b) { return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x); }
 		public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
 		public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
-		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { return a + (b - a) * Mathf.Clamp01(t); }
 		public static Vector3 MoveTowards(Vector3 a, Vector3 b, float d)
 		{
 			Vector3 v = b - a;
@@ -131,10 +129,7 @@ namespace UnityEngine
 		public Color(float r, float g, float b) : this(r, g, b, 1) { }
 		public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
 		public static Color white { get { return new Color(1, 1, 1); } }
-		public static Color black { get { return new Color(0, 0, 0); } }
 		public static Color operator *(Color c, float k) { return new Color(c.r * k, c.g * k, c.b * k, c.a * k); }
-		public static Color operator +(Color c, Color d) { return new Color(c.r + d.r, c.g + d.g, c.b + d.b, c.a + d.a); }
-		public static Color Lerp(Color c, Color d, float t) { t = Mathf.Clamp01(t); return new Color(c.r + (d.r - c.r) * t, c.g + (d.g - c.g) * t, c.b + (d.b - c.b) * t, c.a + (d.a - c.a) * t); }
 		public override string ToString() { return "RGBA(" + r.ToString("0.00") + ", " + g.ToString("0.00") + ", " + b.ToString("0.00") + ", " + a.ToString("0.00") + ")"; }
 	}
 
@@ -152,20 +147,12 @@ namespace UnityEngine
 		public static float Min(float a, float b) { return Math.Min(a, b); }
 		public static int Max(int a, int b) { return Math.Max(a, b); }
 		public static float Max(float a, float b) { return Math.Max(a, b); }
-		public static int Abs(int a) { return Math.Abs(a); }
-		public static float Abs(float a) { return Math.Abs(a); }
 		public static int Clamp(int v, int a, int b) { return v < a ? a : (v > b ? b : v); }
 		public static float Clamp(float v, float a, float b) { return v < a ? a : (v > b ? b : v); }
-		public static float Clamp01(float v) { return Clamp(v, 0, 1); }
 		public static float Sin(float a) { return (float)Math.Sin(a); }
-		public static float Cos(float a) { return (float)Math.Cos(a); }
 		public static float Sqrt(float a) { return (float)Math.Sqrt(a); }
 		public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
-		public static float Round(float a) { return (float)Math.Round(a); }
 		public static int RoundToInt(float a) { return (int)Math.Round(a); }
-		public static int FloorToInt(float a) { return (int)Math.Floor(a); }
-		public static int CeilToInt(float a) { return (int)Math.Ceiling(a); }
-		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
 	}
 
 	public static class Random
@@ -175,6 +162,5 @@ namespace UnityEngine
 		public static int seed { get { return seedValue; } set { seedValue = value; rng = new System.Random(value); } }
 		public static int Range(int min, int max) { return min >= max ? min : rng.Next(min, max); }
 		public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
-		public static float value { get { return (float)rng.NextDouble(); } }
 	}
 }

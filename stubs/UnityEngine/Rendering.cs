@@ -45,7 +45,6 @@ namespace UnityEngine
 	{
 		public string text = "";
 		public float characterSize = 1;
-		public Font font;
 	}
 
 	public class TextAsset : Object
