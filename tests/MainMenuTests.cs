@@ -69,7 +69,7 @@ public class MainMenuTests : GameTest
 			PlayerPrefs.path = prefs;
 			Host.Start();
 			Assert.Equal("Spiel starten", Text("tMMStart"));
-			Assert.Equal("Ver. 1.2.0", Text("VersionInfo"));
+			Assert.StartsWith("Neu in 1.2.0", Text("VersionInfo"));
 			Assert.Equal("1.1", GameConfig.GetConfigValue("ConfigVersion"));
 			Assert.DoesNotContain(again.log, l => l.Contains("Downloaded newer"));
 		}
