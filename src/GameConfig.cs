@@ -380,7 +380,7 @@ public partial class GameConfig : MonoBehaviour
 		return -1;
 	}
 	
-	protected static List<KeyValuePair<string, string>> ReadConfigValues(string text)
+	public static List<KeyValuePair<string, string>> ReadConfigValues(string text)
 	{
 		List<KeyValuePair<string, string>> res = new List<KeyValuePair<string, string>>();
 		string[] lines = text.Split('\n');

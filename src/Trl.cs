@@ -24,13 +24,8 @@ public static class Trl
 	{
 		currentCode = code;
 		texts = new Dictionary<string, string>();
-		string[] lines = GameConfig.GetLanguageData(code).Split('\n');
-		for (int q = 0; q < lines.Length; q++)
-		{
-			int pos = lines[q].IndexOf('=');
-			if (pos > 0)
-				texts[lines[q].Substring(0, pos).Trim()] = lines[q].Substring(pos + 1).Trim().Replace("\\n", "\n");
-		}
+		foreach (KeyValuePair<string, string> text in GameConfig.ReadConfigValues(GameConfig.GetLanguageData(code)))
+			texts[text.Key] = text.Value.Replace("\\n", "\n");
 	}
 
 	public static string Get(string key)
