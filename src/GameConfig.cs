@@ -15,12 +15,12 @@ public partial class GameConfig : MonoBehaviour
 	[NonSerialized]
 	public static string keyApplicationVersion = "ApplicationVersion";
 	
-	public string serverUrl = "http://games-config.example/ThePirate";
-	public string serverUrl_iOS = "http://games-config.example/ThePirate/iOS";
-	public string serverUrl_OSX = "http://games-config.example/ThePirate/OSX";
-	public string serverUrl_AppsClub = "http://games-config.example/ThePirate/AppsClub";
-	public string serverUrl_WindowsStore = "http://games-config.example/ThePirate/WindowsStore";
-	public string serverUrl_Steam = "http://games-config.example/ThePirate/Steam";
+	public string serverUrl = "https://games-config.example/ThePirate";
+	public string serverUrl_iOS = "https://games-config.example/ThePirate/iOS";
+	public string serverUrl_OSX = "https://games-config.example/ThePirate/OSX";
+	public string serverUrl_AppsClub = "https://games-config.example/ThePirate/AppsClub";
+	public string serverUrl_WindowsStore = "https://games-config.example/ThePirate/WindowsStore";
+	public string serverUrl_Steam = "https://games-config.example/ThePirate/Steam";
 	
 	[NonSerialized]
 	protected static bool isMultiplayerEnabled = false;
@@ -179,7 +179,7 @@ public partial class GameConfig : MonoBehaviour
 		if (valueStr.Length == 0)
 			return 0;
 		float val = 0;
-		if (float.TryParse(valueStr, out val)) 
+		if (float.TryParse(valueStr, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out val)) 
 		{
 			return val;	
 		}	
@@ -555,7 +555,7 @@ public partial class GameConfig : MonoBehaviour
 	{
 		string[] srcList = GetConfigValues(values, languageFilePrefix);
 		List<LocalizationInfo> list = new List<LocalizationInfo>();
-		string[] limitedLocList = GetConfigValue(values, "locAppsClub").Split(" ".ToCharArray());
+		string[] limitedLocList = GetConfigValue(values, "locAppsClub").Split(" ".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
 		for (int q = 0; q < srcList.Length; q ++) {
 			string[] parts = srcList[q].Split(" ".ToCharArray());
 			List<string> parts2 = new List<string>();

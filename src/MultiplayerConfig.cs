@@ -3,8 +3,8 @@ using UnityEngine;
 public static class MultiplayerConfig
 {
 	public static float delayedVictoryTime = 3;
-	public static string wwwUrl = "http://games-config.example/Multi";
-	public static string wwwUrl_Steam = "http://games-config.example/Steam/Multi";
+	public static string wwwUrl = "https://games-config.example/Multi";
+	public static string wwwUrl_Steam = "https://games-config.example/Steam/Multi";
 
 	public static void StartupIninitialize()
 	{

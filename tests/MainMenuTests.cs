@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using CodeStage.AntiCheat.ObscuredTypes;
@@ -159,18 +160,41 @@ public class MainMenuTests : GameTest
 	}
 
 	[Theory]
-	[InlineData(false, "EN PT")]
-	[InlineData(true, "PT")]
-	public void ConfigLinesAndLocalizations(bool appsClub, string codes)
+	[InlineData(false, "locAppsClub=PT", "EN PT")]
+	[InlineData(true, "locAppsClub=PT", "PT")]
+	[InlineData(true, "", "EN PT")]
+	public void ConfigLinesAndLocalizations(bool appsClub, string limited, string codes)
 	{
 		Platform.androidAppsClub = appsClub;
-		ObscuredPrefs.SetString("GameConfig", " ConfigVersion = 9\r\nno line\nUrl=a=b\nlocAppsClub=PT\nloc=locEN.txt 1.0 English Yes?\nloc=locXX 1.0 Bad name x\nloc=locFR.txt 1.0 Fr\nloc=locPT.txt 2.0 Portugues_BR Mudar  já?");
+		ObscuredPrefs.SetString("GameConfig", " ConfigVersion = 9\r\nno line\nUrl=a=b\n" + limited + "\nloc=locEN.txt 1.0 English Yes?\nloc=locXX 1.0 Bad name x\nloc=locFR.txt 1.0 Fr\nloc=locPT.txt 2.0 Portugues_BR Mudar  já?");
 		LocalizationInfo[] l = GameConfig.GetLocalizationsInfo();
 		Assert.Equal("9", GameConfig.GetConfigValue("configversion"));
 		Assert.Equal("a=b", GameConfig.GetConfigValue("URL"));
 		Assert.Equal(codes, string.Join(" ", l.Select(i => i.languageCode)));
 		Assert.Equal(new[] { "2.0", "Portugues BR", "Mudar já?" }, new[] { l.Last().version, l.Last().name, l.Last().changeLanguageQuestion });
 		Assert.Equal(2, errors.Count);
+	}
+
+	[Fact]
+	public void ConfigFloatsReadTheSameUnderACommaLocale()
+	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		ObscuredPrefs.SetString("GameConfig", "ConfigVersion=2\nRate=1.5");
+		try { Assert.Equal(1.5f, GameConfig.GetConfigValueAsFloat("Rate")); }
+		finally { CultureInfo.CurrentCulture = culture; }
+	}
+
+	// Row n of langPositions has a slot for each of n buttons and one for Back; past the last row the count is cut.
+	[Theory]
+	[InlineData(13, 0)]
+	[InlineData(15, 1)]
+	public void ManyLanguagesStillPlaceTheBackButton(int count, int errorCount)
+	{
+		ObscuredPrefs.SetString("GameConfig", "ConfigVersion=2" + string.Concat(Enumerable.Range(0, count).Select(n => "\nloc=loc" + (char)('A' + n) + "A.txt 1.0 L" + n + " ?")));
+		Host.Start();
+		Assert.Equal("Version 1.2.0", Text("VersionText"));
+		Assert.Equal(errorCount, errors.Count);
 	}
 
 	[Fact]
