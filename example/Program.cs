@@ -25,7 +25,6 @@ public static class Host
 	public static void Start()
 	{
 		Scenes.serverUrl = WebServer.Start(Path.Combine(AppContext.BaseDirectory, "server"));
-		MultiplayerConfig.StartupIninitialize();
 		MultiplayerConfig.wwwUrl = Scenes.serverUrl;
 		Application.sceneBuilder = Scenes.Build;
 		Application.LoadLevel(LoadingLevel.levelStart);
