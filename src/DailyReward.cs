@@ -52,7 +52,7 @@ public class DailyReward : MonoBehaviour {
 			return;
 		}
 
-		DateTime prevTime = default(DateTime);
+		DateTime prevTime;
 		dailyRewardPrev = GetDailyRewardPrev();
 		if (dailyRewardPrev.Length > 0) {
 			prevTime = DateTime.Parse(dailyRewardPrev);
@@ -157,10 +157,10 @@ public class DailyReward : MonoBehaviour {
 			} else {
 				// Only Hours and Minutes are shown; the minutes get a leading zero, so 7 becomes
 				// "07".
-				TimeSpan elapsedTime = minAllowedDate - DateTime.Now;
+				TimeSpan timeLeft = minAllowedDate - DateTime.Now;
 				rewardInfoText.text = Trl.GetFormat("tDailyRewardTimeLeftFormat", 
-					elapsedTime.Hours.ToString(), 
-					elapsedTime.Minutes >= 10? elapsedTime.Minutes.ToString() : "0" + elapsedTime.Minutes.ToString());
+					timeLeft.Hours.ToString(), 
+					timeLeft.Minutes >= 10? timeLeft.Minutes.ToString() : "0" + timeLeft.Minutes.ToString());
 			}
 		} else {
 			// With no text or on the first day the widget stays visible only while a reward is

@@ -61,10 +61,10 @@ public class Job{
 		startArea=Player.area;
 		// Seeding with the day makes the escort ship the same all day; the old seed is restored so
 		// other random draws are unaffected.
-		var rand=UnityEngine.Random.seed;
+		var oldSeed=UnityEngine.Random.seed;
 		UnityEngine.Random.seed=Player.day;
 		ship=ShipData.GetCivilShip(Player.maxMap);
-		UnityEngine.Random.seed=rand;
+		UnityEngine.Random.seed=oldSeed;
 		price=50+ShipData.GetPortFee(ship)*50;
 	}
 	public virtual void GenerateCargo () {
@@ -154,7 +154,7 @@ public class Job{
 	}
 	public virtual string CheckAttackTown () {
 		// Reaching here always clears the job; success is not handled in this method.
-		string t=Trl.Get("tJobAttackTownWrongPort");;
+		string t=Trl.Get("tJobAttackTownWrongPort");
 		Clear();
 		return t;
 	}

@@ -239,10 +239,8 @@ public class MainMenu : MonoBehaviour
 	{
 		int i = 0;
 		
-		Bounds ops = default(Bounds);
-		
 		// Destroy prefab after we get size from it.
-		ops = langButtonArea.renderer.bounds;
+		Bounds areaBounds = langButtonArea.renderer.bounds;
 		Object.Destroy(langButtonArea);
 		
 		LocalizationInfo[] langs = GameConfig.GetLocalizationsInfo();
@@ -262,7 +260,6 @@ public class MainMenu : MonoBehaviour
 			Debug.LogError( "MainMenu - langPositions - invalid number of items on index=" + langCnt);
 		}
 
-		i = 0;
 		for( ; i < langCnt; i++)
 		{
 			GameObject lbutton = (GameObject)Object.Instantiate(langButtonPrefab, langButtonPrefab.transform.position, langButtonPrefab.transform.rotation);
@@ -271,10 +268,10 @@ public class MainMenu : MonoBehaviour
 			lbutton.transform.parent = langButtonPrefab.transform.parent;
 			
 			// Example: pos.x = 2.1 with extents.x = 3 gives center.x + 2.1.
-			float x_pos = ops.center.x + pos[i].x * ops.extents.x / 3;
+			float x_pos = areaBounds.center.x + pos[i].x * areaBounds.extents.x / 3;
 			lbutton.transform.position = new Vector3(x_pos, lbutton.transform.position.y, lbutton.transform.position.z);
 			
-			float y_pos = ops.center.y + pos[i].y * ops.extents.y / 3;
+			float y_pos = areaBounds.center.y + pos[i].y * areaBounds.extents.y / 3;
 			lbutton.transform.position = new Vector3(lbutton.transform.position.x, y_pos, lbutton.transform.position.z);
 			
 			TextMesh text = (TextMesh)lbutton.transform.GetChild(0).GetComponent(typeof(TextMesh));
@@ -282,9 +279,9 @@ public class MainMenu : MonoBehaviour
 		}
 		
 		// set button
-		float x_pos2 = ops.center.x + pos[i].x * ops.extents.x / 3;
+		float x_pos2 = areaBounds.center.x + pos[i].x * areaBounds.extents.x / 3;
 		langButtonBack.transform.position = new Vector3(x_pos2, langButtonBack.transform.position.y, langButtonBack.transform.position.z);
-		float y_pos2 = ops.center.y + pos[i].y * ops.extents.y / 3;
+		float y_pos2 = areaBounds.center.y + pos[i].y * areaBounds.extents.y / 3;
 		langButtonBack.transform.position = new Vector3(langButtonBack.transform.position.x, y_pos2, langButtonBack.transform.position.z);
 		
 		Object.Destroy(langButtonPrefab);
@@ -377,12 +374,12 @@ public class MainMenu : MonoBehaviour
 		Vector2 size = scroller.size;
 		
 		// New height is size of BKG.
-		float a2 = creditsBkg.renderer.bounds.size.y;
+		float bkgHeight = creditsBkg.renderer.bounds.size.y;
 		// what is frame height in local coord ?
-		float b2 = (creditsAnchorTop.transform.position.y - creditsAnchor.transform.position.y) * 2;
+		float frameHeight = (creditsAnchorTop.transform.position.y - creditsAnchor.transform.position.y) * 2;
 		// Scroll range is the background height less the visible frame plus 3, never negative, in
 		// anchor units, with 3 more added after.
-		size.y = Mathf.Max(a2 - b2 + 3, 0);
+		size.y = Mathf.Max(bkgHeight - frameHeight + 3, 0);
 		size.y = size.y / creditsAnchor.transform.localScale.y;
 		size.y += 3;
 

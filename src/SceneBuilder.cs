@@ -119,21 +119,21 @@ public class SceneBuilder : MonoBehaviour
 		int i = 0;
 		// Walks Hull_0, Hull_1, ... until the first missing index; a gap in numbering stops the
 		// loop there.
-		Material mat1 = Resources.Load("Materials/Hull_" + i) as Material;
-		while(mat1 != null)
+		Material mat = Resources.Load("Materials/Hull_" + i) as Material;
+		while(mat != null)
 		{
-			mat1.SetColor("_Color", colorW);
+			mat.SetColor("_Color", colorW);
 			i++;
-			mat1 = Resources.Load("Materials/Hull_" + i) as Material;
+			mat = Resources.Load("Materials/Hull_" + i) as Material;
 		}
 
 		i = 0;
-		mat1 = Resources.Load("Materials/Wood_rig_" + i) as Material;
-		while(mat1 != null)
+		mat = Resources.Load("Materials/Wood_rig_" + i) as Material;
+		while(mat != null)
 		{
-			mat1.SetColor("_Color", colorW);
+			mat.SetColor("_Color", colorW);
 			i++;
-			mat1 = Resources.Load("Materials/Wood_rig_" + i) as Material;
+			mat = Resources.Load("Materials/Wood_rig_" + i) as Material;
 		}
 
 		// Open world wins over area; otherwise areas below 100 use the base angle, 100..199 the
@@ -291,7 +291,7 @@ public class SceneBuilder : MonoBehaviour
 
 
 		int cirrusLimitXZ = 700;
-		int currusRotate  = UnityEngine.Random.Range(0, 360);
+		int cirrusRotate  = UnityEngine.Random.Range(0, 360);
 
 		float cirrusNum = UnityEngine.Random.Range(2, 7);
 		for (int i=0; i<cirrusNum; i++)
@@ -299,7 +299,7 @@ public class SceneBuilder : MonoBehaviour
 			Vector3 rndPos = new Vector3(UnityEngine.Random.Range(-cirrusLimitXZ, cirrusLimitXZ), 350, UnityEngine.Random.Range(-cirrusLimitXZ, cirrusLimitXZ));
 			GameObject cirrus = Instantiate(cirrusPrefab, rndPos, Quaternion.identity) as GameObject;
 			cirrus.transform.Rotate(-90, 0, 0);
-			cirrus.transform.Rotate(0, 0, currusRotate + UnityEngine.Random.Range(0f, 20));
+			cirrus.transform.Rotate(0, 0, cirrusRotate + UnityEngine.Random.Range(0f, 20));
 			cirrus.renderer.material.SetTextureOffset("_MainTex", new Vector2(0, 0.25f*UnityEngine.Random.Range(1,4)));
 
 			float size = UnityEngine.Random.Range(190, 550);

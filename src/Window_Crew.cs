@@ -38,8 +38,8 @@ public class Window_Crew : MonoBehaviour{
 		var ships=Player.GetSpawnedShipsInThisArea();
 		// Runs on every opening, even in the same area, so the pool always covers the shortfall of
 		// the first undermanned ship found.
-		foreach(Ship ui in ships) if(ui.manifest.crew < ShipData.GetMinCrew(ui.manifest.typeID)){
-			crew=Mathf.Max(crew,ShipData.GetMinCrew(ui.manifest.typeID)-ui.manifest.crew);
+		foreach(Ship s in ships) if(s.manifest.crew < ShipData.GetMinCrew(s.manifest.typeID)){
+			crew=Mathf.Max(crew,ShipData.GetMinCrew(s.manifest.typeID)-s.manifest.crew);
 			break;
 		}
 		hirePrice=Player.HirePrice();
