@@ -43,8 +43,7 @@ public class GameAnalytics : MonoBehaviour {
 	public static bool AreEnabledAnalytics () {
 		// A missing key means enabled; a stored 0 means enabled and any other value means
 		// disabled.
-		int val = PlayerPrefs.HasKey("GoogleAnalyticsDisabled")? (PlayerPrefs.GetInt("GoogleAnalyticsDisabled") == 0? 1 : 0) : 1;
-		return val != 0;
+		return !PlayerPrefs.HasKey("GoogleAnalyticsDisabled") || PlayerPrefs.GetInt("GoogleAnalyticsDisabled") == 0;
 	}
 	
 	// Enables/Disables employing analytics

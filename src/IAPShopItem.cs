@@ -143,9 +143,6 @@ public class IAPShopItem {
 		salesku = _salesku;
 		saleprice = GetPlatformPrice(_saleprice);
 		isnew = _isnew;
-		salesku = _salesku;
-		saleprice = GetPlatformPrice(_saleprice);
-		isnew = _isnew;
 		customValInt1 = _customValInt1;
 		customValInt2 = _customValInt2;
 		customValStr1 = _customValStr1;

@@ -8,10 +8,6 @@ using System.Collections;
 [System.Serializable]
 public class Mission_MeetPatrol : MonoBehaviour
 {
-	public Mission_MeetPatrol ()
-	{
-	}
-
 	public virtual void Start ()
 	{
 		Party.ResetFriends ();
@@ -91,7 +87,7 @@ public class Mission_MeetPatrol : MonoBehaviour
 			failSafe--;
 			
 			// try different positions until we find free one
-			RaycastHit hit = new RaycastHit ();
+			RaycastHit hit;
 			// The point lies on a circle of searchRadius around pos on the XZ plane, e.g. radius
 			// 150 gives a point 150 units away in a random direction.
 			Vector3 p = pos + new Vector3 (Random.Range (-1.0f, 1.0f), 0, Random.Range (-1.0f, 1.0f)).normalized * searchRadius;

@@ -8,10 +8,6 @@ using System.Collections;
 [System.Serializable]
 public class Mission_MeetPirates : MonoBehaviour
 {
-	public Mission_MeetPirates ()
-	{
-	}
-
 	public virtual void Start ()
 	{
 		Party.ResetFriends ();
@@ -145,7 +141,7 @@ public class Mission_MeetPirates : MonoBehaviour
 			failSafe--;
 			
 			// try different positions until we find free one
-			RaycastHit hit = new RaycastHit ();
+			RaycastHit hit;
 			Vector3 p = pos + new Vector3 (Random.Range (-1.0f, 1.0f), 0, Random.Range (-1.0f, 1.0f)).normalized * searchRadius;
 			p.y = 300;
 			if (Physics.SphereCast(p, sphereRadius, -Vector3.up, out hit, 355) == false)

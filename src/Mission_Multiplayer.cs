@@ -7,10 +7,6 @@ using System.Collections;
 [System.Serializable]
 public class Mission_Multiplayer : MonoBehaviour
 {
-	public Mission_Multiplayer ()
-	{
-	}
-
 	protected bool delayedCallVictory = false;
 
 	public virtual void Awake ()

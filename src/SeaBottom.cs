@@ -20,14 +20,12 @@ public class SeaBottom : MonoBehaviour
 		Ship ship = ShipControl.GetShip();
 		if(!ship) return;
 
-		float x = ship.transform.position.x;
 		Vector3 tmp = transform.position;
-		tmp.x = x;
+		tmp.x = ship.transform.position.x;
 		transform.position = tmp;
 
-		float z = ship.transform.position.z;
 		tmp = transform.position;
-		tmp.z = z;
+		tmp.z = ship.transform.position.z;
 		transform.position = tmp;
 	}
 
@@ -37,9 +35,8 @@ public class SeaBottom : MonoBehaviour
 		if(Weather.storm && y>-4)
 			y = -4;
 
-		float tmp = y;
 		Vector3 v = t.position;
-		v.y = tmp;
+		v.y = y;
 		t.position = v;
 	}
 }

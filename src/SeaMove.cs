@@ -23,8 +23,6 @@ public class SeaMove : MonoBehaviour
 
 	public void Update () 
 	{
-		float k = 1;
-
 		// Elapsed real time: dividing by timeScale undoes slow motion, and a paused game gives 0
 		// rather than a division by zero.
 		if(Time.timeScale == 0)
@@ -47,8 +45,8 @@ public class SeaMove : MonoBehaviour
 			}
 			else
 			{
-				multX = (int)k;
-				multZ = (int)k;
+				multX = 1;
+				multZ = 1;
 			}
 
 			// Height breathes between 3/7 and 5/7 of its base over time.
