@@ -6,7 +6,7 @@ using System.IO;
 using CodeStage.AntiCheat.ObscuredTypes;
 
 [System.Serializable]
-public partial class GameConfig : MonoBehaviour 
+public class GameConfig : MonoBehaviour 
 {
 	[NonSerialized]
 	public static string configFile = "GameConfig";
